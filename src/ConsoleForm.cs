@@ -174,10 +174,9 @@ namespace DrariRa
             /*********** WRITE THE ICON LOGO TO THE PRINTER - IMPORTANT ********/
             if (posPrinter.CapRecBitmap)
             {
-                // CodeBase is a URI, so the first six characters of its directory part are the
-                // scheme prefix and are cut off to leave a plain file path. The logo resource is
-                // written next to the executable each start so SetBitmap can load it from disk.
-                string fileName = string.Format("{0}\\printerLogo.bmp", Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Substring(6)); // strip 'file:\\'
+                // CodeBase is a URI, so its local path gives the executable's directory. The logo
+                // resource is written next to the executable each start so SetBitmap can load it from disk.
+                string fileName = Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath), "printerLogo.bmp");
                 DrariRa.Properties.Resources.PrinterLogo.Save(fileName);
                 for (int i = 0; i < 5; ++i)
                 {
@@ -238,11 +237,10 @@ namespace DrariRa
         {
             using (var db = new DataModel())
             {
-                // The grid is bound to the query itself, so the rows are read while the context is
-                // still open inside this using block; moving the binding outside it would
-                // enumerate a disposed context.
+                // The grid is bound to the rows read into a list, since binding straight to a store
+                // query is not supported.
                 MethodInvoker mi = new MethodInvoker(() =>
-                    WorkloadStatusGrid.DataSource = db.vwWorkloadStatusReportWithCounts.OrderBy(t => t.WorkloadStatusId)
+                    WorkloadStatusGrid.DataSource = db.vwWorkloadStatusReportWithCounts.OrderBy(t => t.WorkloadStatusId).ToList()
                 );
                 // Invoke is used for every control update so this method can run from any thread;
                 // the Windows Forms timer already ticks on the UI thread, where Invoke runs the
@@ -399,7 +397,7 @@ namespace DrariRa
 
         private void LogoutButton_Click(object sender, EventArgs e)
         {
-            UpdateTimer.Enabled = true;
+            UpdateTimer.Enabled = false;
             // Clearing the login makes the Administrator checks fail and stops Activated from
             // re-enabling the timer until the next login.
             operatorLogin = null;

@@ -1,0 +1,162 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Common;
+using Microsoft.PointOfService;
+
+namespace DrariRa
+{
+    /// <summary>
+    /// The laundry count of a customer's collected workload: one button per item type opens its
+    /// sizes, and Done marks the workload bagged and weighted and prints the count ticket.
+    /// </summary>
+    public class CountCustomersLaundry : Form
+    {
+        private PosPrinter posPrinter;
+        private OperatorLogin operatorLogin;
+        private int customerId;
+        private Workload workload;
+
+        private PictureBox ConsoleLogo;
+        private Button CloseButton;
+        private Label LogoText;
+        private Label label1;
+        private FlowLayoutPanel ItemTypePanel;
+        private Button DoneButton;
+
+        public CountCustomersLaundry(PosPrinter posPrinter, OperatorLogin operatorLogin, int customerId)
+        {
+            this.posPrinter = posPrinter;
+            this.operatorLogin = operatorLogin;
+            this.customerId = customerId;
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            ConsoleLogo = new PictureBox();
+            CloseButton = new Button();
+            LogoText = new Label();
+            label1 = new Label();
+            ItemTypePanel = new FlowLayoutPanel();
+            DoneButton = new Button();
+            ((ISupportInitialize)ConsoleLogo).BeginInit();
+            SuspendLayout();
+
+            ConsoleLogo.Image = Properties.Resources.PageLogo;
+            ConsoleLogo.Location = new Point(12, 12);
+            ConsoleLogo.Name = "ConsoleLogo";
+            ConsoleLogo.Size = new Size(125, 125);
+            ConsoleLogo.TabStop = false;
+
+            CloseButton.BackColor = Color.FromArgb(255, 224, 192);
+            CloseButton.Font = new Font("Franklin Gothic Medium", 20F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            CloseButton.Location = new Point(912, 12);
+            CloseButton.Name = "CloseButton";
+            CloseButton.Size = new Size(100, 50);
+            CloseButton.Text = "Close";
+            CloseButton.UseVisualStyleBackColor = false;
+            CloseButton.Click += CloseButton_Click;
+
+            LogoText.AutoSize = true;
+            LogoText.Font = new Font("Franklin Gothic Medium", 60F, FontStyle.Regular, GraphicsUnit.Point, 0);
+            LogoText.Location = new Point(143, 12);
+            LogoText.Name = "LogoText";
+            LogoText.Text = "Customer Name";
+
+            label1.AutoSize = true;
+            label1.Font = new Font("Franklin Gothic Medium", 20.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
+            label1.Location = new Point(154, 103);
+            label1.Name = "label1";
+            label1.Text = "Laundry Count";
+
+            ItemTypePanel.Font = new Font("Franklin Gothic Medium", 15.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
+            ItemTypePanel.Location = new Point(6, 200);
+            ItemTypePanel.Name = "ItemTypePanel";
+            ItemTypePanel.Size = new Size(1012, 460);
+
+            DoneButton.BackColor = Color.FromArgb(192, 255, 192);
+            DoneButton.Font = new Font("Franklin Gothic Medium", 20F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            DoneButton.Location = new Point(712, 670);
+            DoneButton.Name = "DoneButton";
+            DoneButton.Size = new Size(300, 86);
+            DoneButton.Text = "Done";
+            DoneButton.UseVisualStyleBackColor = false;
+            DoneButton.Click += DoneButton_Click;
+
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
+            ClientSize = new Size(1024, 768);
+            Controls.Add(DoneButton);
+            Controls.Add(ItemTypePanel);
+            Controls.Add(label1);
+            Controls.Add(LogoText);
+            Controls.Add(CloseButton);
+            Controls.Add(ConsoleLogo);
+            FormBorderStyle = FormBorderStyle.None;
+            Name = "CountCustomersLaundry";
+            StartPosition = FormStartPosition.CenterScreen;
+            Text = "CountCustomersLaundry";
+            Load += CountCustomersLaundry_Load;
+            ((ISupportInitialize)ConsoleLogo).EndInit();
+            ResumeLayout(false);
+            PerformLayout();
+        }
+
+        #region Events
+
+        private void CloseButton_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void CountCustomersLaundry_Load(object sender, EventArgs e)
+        {
+            using (var db = new DataModel())
+            {
+                workload = db.Workloads.FirstOrDefault(
+                    w => w.CustomerId == customerId && w.WorkloadStatusId == (int)WorkflowStatusEnum.Collected);
+                if (workload == null)
+                {
+                    MessageBox.Show("This customer has no collected laundry to count.");
+                    Close();
+                    return;
+                }
+
+                LogoText.Text = db.Customers.Find(customerId).Name;
+                foreach (var itemType in db.InventoryItemTypes.Select(i => i.ItemType).Distinct().OrderBy(t => t).ToList())
+                {
+                    Button button = new Button();
+                    button.BackColor = Color.FromArgb(78, 77, 74);
+                    button.ForeColor = Color.White;
+                    button.Size = new Size(320, 150);
+                    button.Text = itemType;
+                    button.Click += ItemTypeButton_Click;
+                    ItemTypePanel.Controls.Add(button);
+                }
+            }
+        }
+
+        private void ItemTypeButton_Click(object sender, EventArgs e)
+        {
+            new CountLaundryType(operatorLogin, workload, ((Button)sender).Text).Show();
+        }
+
+        private void DoneButton_Click(object sender, EventArgs e)
+        {
+            using (var db = new DataModel())
+            {
+                db.Attach(workload);
+                workload.WorkloadStatusId = (int)WorkflowStatusEnum.BaggedWeighted;
+                db.SaveChanges();
+                var header = new[] { "Count", LogoText.Text, "Workload " + workload.WorkloadId };
+                StationForm.Print(posPrinter, header.Concat(StationForm.CountLines(StationForm.CountedItems(db, workload.WorkloadId))));
+            }
+            Close();
+        }
+
+        #endregion
+    }
+}
