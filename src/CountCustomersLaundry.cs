@@ -132,6 +132,7 @@ namespace DrariRa
                     button.BackColor = Color.FromArgb(78, 77, 74);
                     button.ForeColor = Color.White;
                     button.Size = new Size(320, 150);
+                    button.Name = itemType;
                     button.Text = itemType;
                     button.Click += ItemTypeButton_Click;
                     ItemTypePanel.Controls.Add(button);
