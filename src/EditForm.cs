@@ -1,6 +1,4 @@
 using System;
-using System.ComponentModel;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Common;
@@ -9,25 +7,13 @@ using Microsoft.EntityFrameworkCore;
 namespace DrariRa
 {
     /// <summary>An Administrator screen: an editable grid of one table's rows, Save and Close.</summary>
-    public class EditForm<T> : GridForm where T : class
+    public class EditForm<T> : GridForm where T : class, new()
     {
-        private BindingList<T> rows;
-        private Button SaveButton;
-
         public EditForm(OperatorLogin operatorLogin, string title, params DataGridViewColumn[] columns)
             : base(operatorLogin, title)
         {
-            SaveButton = new Button();
-            SaveButton.BackColor = Color.FromArgb(192, 255, 192);
-            SaveButton.Font = new Font("Franklin Gothic Medium", 20F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            SaveButton.Location = new Point(712, 670);
-            SaveButton.Name = "SaveButton";
-            SaveButton.Size = new Size(300, 86);
-            SaveButton.Text = "Save";
-            SaveButton.UseVisualStyleBackColor = false;
+            SaveButton.Visible = true;
             SaveButton.Click += SaveButton_Click;
-            Controls.Add(SaveButton);
-            Grid.AutoGenerateColumns = false;
             Grid.Columns.AddRange(columns);
         }
 
@@ -56,7 +42,11 @@ namespace DrariRa
         {
             using (var db = new DataModel())
             {
-                Grid.DataSource = rows = new BindingList<T>(db.Set<T>().AsNoTracking().ToList());
+                foreach (var entity in db.Set<T>().AsNoTracking().ToList())
+                {
+                    var values = Grid.Columns.Cast<DataGridViewColumn>().Select(c => typeof(T).GetProperty(c.DataPropertyName).GetValue(entity));
+                    Grid.Rows[Grid.Rows.Add(values.ToArray())].Tag = entity;
+                }
             }
         }
 
@@ -64,9 +54,18 @@ namespace DrariRa
         internal bool Save()
         {
             Grid.EndEdit();
+            var entities = Grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r =>
+            {
+                var entity = (T)r.Tag ?? new T();
+                foreach (DataGridViewCell cell in r.Cells)
+                {
+                    typeof(T).GetProperty(cell.OwningColumn.DataPropertyName).SetValue(entity, cell.Value);
+                }
+                return (T)(r.Tag = entity);
+            }).ToList();
             using (var db = new DataModel())
             {
-                db.UpdateRange(rows);
+                db.UpdateRange(entities);
                 try
                 {
                     db.SaveChanges();

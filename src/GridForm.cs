@@ -18,6 +18,7 @@ namespace DrariRa
         private Label LogoText;
         private Button CloseButton;
         protected DataGridView Grid;
+        protected Button SaveButton;
 
         public GridForm(OperatorLogin operatorLogin, string title)
         {
@@ -36,6 +37,7 @@ namespace DrariRa
             LogoText = new Label();
             CloseButton = new Button();
             Grid = new DataGridView();
+            SaveButton = new Button();
             ((ISupportInitialize)ConsoleLogo).BeginInit();
             ((ISupportInitialize)Grid).BeginInit();
             SuspendLayout();
@@ -69,9 +71,20 @@ namespace DrariRa
             Grid.RowHeadersVisible = false;
             Grid.Size = new Size(1000, 520);
 
+            // Only the Administrator screens show it.
+            SaveButton.BackColor = Color.FromArgb(192, 255, 192);
+            SaveButton.Font = new Font("Franklin Gothic Medium", 20F, FontStyle.Bold, GraphicsUnit.Point, 0);
+            SaveButton.Location = new Point(712, 670);
+            SaveButton.Name = "SaveButton";
+            SaveButton.Size = new Size(300, 86);
+            SaveButton.Text = "Save";
+            SaveButton.UseVisualStyleBackColor = false;
+            SaveButton.Visible = false;
+
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
             ClientSize = new Size(1024, 768);
+            Controls.Add(SaveButton);
             Controls.Add(Grid);
             Controls.Add(CloseButton);
             Controls.Add(LogoText);

@@ -55,9 +55,7 @@ namespace Tests
             }
 
             var console = StartConsole();
-            var rows = Get<DataGridView>(console, "WorkloadStatusGrid").Rows.Cast<DataGridViewRow>()
-                .Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value)));
-            Assert.Equal(new[] { "1 Collected 1 2 0", "2 BaggedWeighted 1 1 7", "3 Dispatched 0 0 0", "4 Packaged 0 0 0" }, rows);
+            Assert.Equal(new[] { "1 Collected 1 2 0", "2 BaggedWeighted 1 1 7", "3 Dispatched 0 0 0", "4 Packaged 0 0 0" }, Rows(console, "WorkloadStatusGrid"));
             Assert.NotEqual(Color.Gray, Get<Button>(console, "CountButton").BackColor);
             Assert.NotEqual(Color.Gray, Get<Button>(console, "PackageButton").BackColor);
             Assert.Equal(Color.Gray, Get<Button>(console, "BagButton").BackColor);

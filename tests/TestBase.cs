@@ -23,6 +23,8 @@ namespace Tests
         protected TestBase()
         {
             Environment.SetEnvironmentVariable("POSPRINTER_OUTPUT", printerFile);
+            // As in a new process, the console has no printer until it starts.
+            typeof(ConsoleForm).GetField("posPrinter", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             using (var db = new DataModel())
             {
                 db.Database.ExecuteSqlRaw("TRUNCATE \"Customer\", \"InventoryItemType\" RESTART IDENTITY CASCADE; DELETE FROM \"OperatorLogin\" WHERE \"OperatorLoginId\" > 2");
@@ -52,6 +54,13 @@ namespace Tests
         protected static void Click(Control parent, string name)
         {
             Get<Button>(parent, name).PerformClick();
+        }
+
+        /// <summary>The grid's rows, each as its cell values joined by spaces.</summary>
+        protected static string[] Rows(Form form, string grid)
+        {
+            return Get<DataGridView>(form, grid).Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+                .Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToArray();
         }
 
         /// <summary>Runs an event handler that no control of a test can raise, such as a key or a cell click.</summary>
