@@ -13,7 +13,7 @@ namespace DrariRa
     public class DispatchForm : StationForm
     {
         public DispatchForm(PosPrinter posPrinter, ConsoleForm console, OperatorLogin operatorLogin)
-            : base(posPrinter, console, operatorLogin, "Dispatch & Invoice")
+            : base(posPrinter, console, operatorLogin, "Dispatch && Invoice")
         {
         }
 

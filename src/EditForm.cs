@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Common;
@@ -22,19 +23,18 @@ namespace DrariRa
             return new DataGridViewTextBoxColumn { DataPropertyName = property, HeaderText = property };
         }
 
-        /// <summary>A column that picks the row's foreign key from the rows of TItem, shown by displayMember.</summary>
+        /// <summary>
+        /// A column that picks the row's foreign key from the rows of TItem by their displayMember;
+        /// its Tag maps each key to that text.
+        /// </summary>
         protected static DataGridViewColumn ListColumn<TItem>(string property, string header, string displayMember) where TItem : class
         {
             using (var db = new DataModel())
             {
-                return new DataGridViewComboBoxColumn
-                {
-                    DataPropertyName = property,
-                    HeaderText = header,
-                    DataSource = db.Set<TItem>().ToList(),
-                    DisplayMember = displayMember,
-                    ValueMember = property
-                };
+                var items = db.Set<TItem>().ToList().ToDictionary(i => typeof(TItem).GetProperty(property).GetValue(i), i => typeof(TItem).GetProperty(displayMember).GetValue(i));
+                var column = new DataGridViewComboBoxColumn { DataPropertyName = property, HeaderText = header, Tag = items };
+                column.Items.AddRange(items.Values.ToArray());
+                return column;
             }
         }
 
@@ -44,7 +44,12 @@ namespace DrariRa
             {
                 foreach (var entity in db.Set<T>().AsNoTracking().ToList())
                 {
-                    var values = Grid.Columns.Cast<DataGridViewColumn>().Select(c => typeof(T).GetProperty(c.DataPropertyName).GetValue(entity));
+                    var values = Grid.Columns.Cast<DataGridViewColumn>().Select(c =>
+                    {
+                        var value = typeof(T).GetProperty(c.DataPropertyName).GetValue(entity);
+                        var items = c.Tag as Dictionary<object, object>;
+                        return items == null ? value : items[value];
+                    });
                     Grid.Rows[Grid.Rows.Add(values.ToArray())].Tag = entity;
                 }
             }
@@ -59,7 +64,9 @@ namespace DrariRa
                 var entity = (T)r.Tag ?? new T();
                 foreach (DataGridViewCell cell in r.Cells)
                 {
-                    typeof(T).GetProperty(cell.OwningColumn.DataPropertyName).SetValue(entity, cell.Value);
+                    var items = cell.OwningColumn.Tag as Dictionary<object, object>;
+                    var value = items == null ? cell.Value : items.FirstOrDefault(i => Equals(i.Value, cell.Value)).Key;
+                    typeof(T).GetProperty(cell.OwningColumn.DataPropertyName).SetValue(entity, value);
                 }
                 return (T)(r.Tag = entity);
             }).ToList();

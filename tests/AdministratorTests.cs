@@ -14,8 +14,8 @@ namespace Tests
             var console = StartConsole();
             Click(console, "OperatorsButton");
             var operators = Open<OperatorsForm>();
-            Assert.Equal(new[] { "system  2", "admin admin 1" }, Rows(operators, "Grid"));
-            Grid(operators).Rows.Add("olga", "secret", 2);
+            Assert.Equal(new[] { "system  Operator", "admin admin Administrator" }, Rows(operators, "Grid"));
+            Grid(operators).Rows.Add("olga", "secret", "Operator");
             Assert.True(operators.Save());
 
             Click(console, "LogoutButton");
@@ -49,8 +49,8 @@ namespace Tests
             var console = StartConsole();
             Click(console, "SettingsButton");
             var settings = Open<SettingsForm>();
-            Grid(settings).Rows.Add("Sheet", 1);
-            Grid(settings).Rows.Add("Sheet", 3);
+            Grid(settings).Rows.Add("Sheet", "Small");
+            Grid(settings).Rows.Add("Sheet", "Large");
             Assert.True(settings.Save());
 
             AddWorkload("Ann", WorkflowStatusEnum.Collected);
@@ -68,7 +68,7 @@ namespace Tests
             Click(console, "CustomersButton");
             var customers = Open<CustomersForm>();
             Grid(customers).Rows.Add("Ann");
-            Grid(customers).Rows.Add();
+            Grid(customers).Rows.Add("");
             Assert.False(customers.Save());
             using (var db = new DataModel())
             {
