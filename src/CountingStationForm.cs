@@ -249,6 +249,8 @@ namespace DrariRa
             OpenPickupsGrid.Name = "OpenPickupsGrid";
             OpenPickupsGrid.ReadOnly = true;
             OpenPickupsGrid.RowHeadersVisible = false;
+            // Mono does not grow rows to the cell font, and leaves text that does not fit unpainted.
+            OpenPickupsGrid.RowTemplate.Height = 45;
             OpenPickupsGrid.Size = new Size(1000, 612);
             OpenPickupsGrid.TabIndex = 17;
             OpenPickupsGrid.CellClick += OpenPickupsGrid_CellClick;
