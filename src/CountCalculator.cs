@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -12,16 +11,13 @@ namespace DrariRa
     /// Keys in the count of one item type and size; OK saves it on the invoice and raises
     /// CountsUpdated.
     /// </summary>
-    public class CountCalculator : Form
+    public class CountCalculator : PageForm
     {
         public event EventHandler CountsUpdated;
 
         private Invoice invoice;
         private int inventoryItemTypeId;
 
-        private PictureBox ConsoleLogo;
-        private Button CloseButton;
-        private Label LogoText;
         private Label SizeLabel;
         private Label EntryLabel;
         private FlowLayoutPanel KeyPanel;
@@ -36,35 +32,11 @@ namespace DrariRa
 
         private void InitializeComponent()
         {
-            ConsoleLogo = new PictureBox();
-            CloseButton = new Button();
-            LogoText = new Label();
             SizeLabel = new Label();
             EntryLabel = new Label();
             KeyPanel = new FlowLayoutPanel();
             OkButton = new Button();
-            ((ISupportInitialize)ConsoleLogo).BeginInit();
             SuspendLayout();
-
-            ConsoleLogo.Image = Properties.Resources.PageLogo;
-            ConsoleLogo.Location = new Point(12, 12);
-            ConsoleLogo.Name = "ConsoleLogo";
-            ConsoleLogo.Size = new Size(125, 125);
-            ConsoleLogo.TabStop = false;
-
-            CloseButton.BackColor = Color.FromArgb(255, 224, 192);
-            CloseButton.Font = new Font("Franklin Gothic Medium", 20F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            CloseButton.Location = new Point(912, 12);
-            CloseButton.Name = "CloseButton";
-            CloseButton.Size = new Size(100, 50);
-            CloseButton.Text = "Close";
-            CloseButton.UseVisualStyleBackColor = false;
-            CloseButton.Click += CloseButton_Click;
-
-            LogoText.AutoSize = true;
-            LogoText.Font = new Font("Franklin Gothic Medium", 60F, FontStyle.Regular, GraphicsUnit.Point, 0);
-            LogoText.Location = new Point(143, 12);
-            LogoText.Name = "LogoText";
 
             SizeLabel.AutoSize = true;
             SizeLabel.Font = new Font("Franklin Gothic Medium", 30F, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -102,22 +74,14 @@ namespace DrariRa
             OkButton.UseVisualStyleBackColor = false;
             OkButton.Click += OkButton_Click;
 
-            AutoScaleDimensions = new SizeF(6F, 13F);
-            AutoScaleMode = AutoScaleMode.Font;
-            ClientSize = new Size(1024, 768);
             Controls.Add(OkButton);
             Controls.Add(KeyPanel);
             Controls.Add(EntryLabel);
             Controls.Add(SizeLabel);
-            Controls.Add(LogoText);
-            Controls.Add(CloseButton);
-            Controls.Add(ConsoleLogo);
-            FormBorderStyle = FormBorderStyle.None;
+            InitializePage(null);
             Name = "CountCalculator";
-            StartPosition = FormStartPosition.CenterScreen;
             Text = "CountCalculator";
             Load += CountCalculator_Load;
-            ((ISupportInitialize)ConsoleLogo).EndInit();
             ResumeLayout(false);
             PerformLayout();
         }
@@ -129,11 +93,6 @@ namespace DrariRa
         }
 
         #region Events
-
-        private void CloseButton_Click(object sender, EventArgs e)
-        {
-            Close();
-        }
 
         private void CountCalculator_Load(object sender, EventArgs e)
         {

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -12,16 +11,13 @@ namespace DrariRa
     /// The laundry count of a customer's collected workload: one button per item type opens its
     /// sizes, and Done marks the workload bagged and weighted and prints the count ticket.
     /// </summary>
-    public class CountCustomersLaundry : Form
+    public class CountCustomersLaundry : PageForm
     {
         private PosPrinter posPrinter;
         private OperatorLogin operatorLogin;
         private int customerId;
         private Workload workload;
 
-        private PictureBox ConsoleLogo;
-        private Button CloseButton;
-        private Label LogoText;
         private Label label1;
         private FlowLayoutPanel ItemTypePanel;
         private Button DoneButton;
@@ -36,35 +32,10 @@ namespace DrariRa
 
         private void InitializeComponent()
         {
-            ConsoleLogo = new PictureBox();
-            CloseButton = new Button();
-            LogoText = new Label();
             label1 = new Label();
             ItemTypePanel = new FlowLayoutPanel();
             DoneButton = new Button();
-            ((ISupportInitialize)ConsoleLogo).BeginInit();
             SuspendLayout();
-
-            ConsoleLogo.Image = Properties.Resources.PageLogo;
-            ConsoleLogo.Location = new Point(12, 12);
-            ConsoleLogo.Name = "ConsoleLogo";
-            ConsoleLogo.Size = new Size(125, 125);
-            ConsoleLogo.TabStop = false;
-
-            CloseButton.BackColor = Color.FromArgb(255, 224, 192);
-            CloseButton.Font = new Font("Franklin Gothic Medium", 20F, FontStyle.Bold, GraphicsUnit.Point, 0);
-            CloseButton.Location = new Point(912, 12);
-            CloseButton.Name = "CloseButton";
-            CloseButton.Size = new Size(100, 50);
-            CloseButton.Text = "Close";
-            CloseButton.UseVisualStyleBackColor = false;
-            CloseButton.Click += CloseButton_Click;
-
-            LogoText.AutoSize = true;
-            LogoText.Font = new Font("Franklin Gothic Medium", 60F, FontStyle.Regular, GraphicsUnit.Point, 0);
-            LogoText.Location = new Point(143, 12);
-            LogoText.Name = "LogoText";
-            LogoText.Text = "Customer Name";
 
             label1.AutoSize = true;
             label1.Font = new Font("Franklin Gothic Medium", 20.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -86,31 +57,18 @@ namespace DrariRa
             DoneButton.UseVisualStyleBackColor = false;
             DoneButton.Click += DoneButton_Click;
 
-            AutoScaleDimensions = new SizeF(6F, 13F);
-            AutoScaleMode = AutoScaleMode.Font;
-            ClientSize = new Size(1024, 768);
             Controls.Add(DoneButton);
             Controls.Add(ItemTypePanel);
             Controls.Add(label1);
-            Controls.Add(LogoText);
-            Controls.Add(CloseButton);
-            Controls.Add(ConsoleLogo);
-            FormBorderStyle = FormBorderStyle.None;
+            InitializePage("Customer Name");
             Name = "CountCustomersLaundry";
-            StartPosition = FormStartPosition.CenterScreen;
             Text = "CountCustomersLaundry";
             Load += CountCustomersLaundry_Load;
-            ((ISupportInitialize)ConsoleLogo).EndInit();
             ResumeLayout(false);
             PerformLayout();
         }
 
         #region Events
-
-        private void CloseButton_Click(object sender, EventArgs e)
-        {
-            Close();
-        }
 
         private void CountCustomersLaundry_Load(object sender, EventArgs e)
         {
