@@ -162,14 +162,14 @@ namespace DrariRa
                 //The claim
                 posPrinter.Open();
                 // Claim waits up to 1000 ms for exclusive access. If Open, Claim or setup throws a
-                // PosControlException, the printer object is kept, and the station forms receive
-                // that same shared static instance.
+                // PosControlException, the printer is dropped before the logo step, and the station
+                // forms run without one.
                 posPrinter.Claim(1000);
                 posPrinter.DeviceEnabled = true;
                 posPrinter.RecLetterQuality = true;
                 posPrinter.MapMode = MapMode.Metric;
             }
-            catch (PosControlException) { }
+            catch (PosControlException) { posPrinter = null; return; }
 
             /*********** WRITE THE ICON LOGO TO THE PRINTER - IMPORTANT ********/
             if (posPrinter.CapRecBitmap)

@@ -1,6 +1,7 @@
 // Stand-in for the receipt printer of POS for .NET (Microsoft.PointOfService), with only the members
 // the console calls. A device is found only when POSPRINTER_OUTPUT names a file; the printer appends
 // what it prints there, and the stored-bitmap escape ESC|nB as a line naming that bitmap and its size.
+// Open fails when that file cannot be written, and a capability read before Open fails, as on a device.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -8,7 +9,7 @@ using System.IO;
 
 namespace Microsoft.PointOfService
 {
-    public enum ErrorCode { Failure = 111 }
+    public enum ErrorCode { Closed, Failure = 111 }
 
     public enum MapMode { Metric }
 
@@ -16,6 +17,11 @@ namespace Microsoft.PointOfService
 
     public class PosControlException : Exception
     {
+        public PosControlException(string message, ErrorCode errorCode) : base(message)
+        {
+            ErrorCode = errorCode;
+        }
+
         public ErrorCode ErrorCode { get; }
         public int ErrorCodeExtended { get; }
     }
@@ -44,6 +50,7 @@ namespace Microsoft.PointOfService
     {
         private readonly string outputFile;
         private readonly Dictionary<int, string> bitmaps = new Dictionary<int, string>();
+        private bool opened;
 
         public PosPrinter(string outputFile)
         {
@@ -53,10 +60,21 @@ namespace Microsoft.PointOfService
         public bool DeviceEnabled { get; set; }
         public bool RecLetterQuality { get; set; }
         public MapMode MapMode { get; set; }
-        public bool CapRecBitmap { get { return true; } }
+        public bool CapRecBitmap { get { if (!opened) throw new PosControlException("It is not opened.", ErrorCode.Closed); return true; } }
         public int RecLineWidth { get { return 512; } }
 
-        public void Open() { Write("[opened]\n"); }
+        public void Open()
+        {
+            try
+            {
+                Write("[opened]\n");
+            }
+            catch (IOException e)
+            {
+                throw new PosControlException(e.Message, ErrorCode.Failure);
+            }
+            opened = true;
+        }
         public void Claim(int timeout) { Write("[claimed]\n"); }
         public void Release() { Write("[released]\n"); }
         public void Close() { Write("[closed]\n"); }

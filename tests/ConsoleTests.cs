@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -21,6 +22,15 @@ namespace Tests
 
             console.Close();
             Assert.EndsWith("[released]\n[closed]\n", File.ReadAllText(printerFile));
+        }
+
+        [Fact]
+        public void StartRunsWithoutThePrinterWhenItCannotBeOpened()
+        {
+            Environment.SetEnvironmentVariable("POSPRINTER_OUTPUT", Path.Combine(printerFile, "printer.txt"));
+            new ConsoleForm().Show();
+            Assert.NotNull(Open<LoginForm>());
+            Assert.Null(typeof(ConsoleForm).GetField("posPrinter", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
         }
 
         [Fact]
