@@ -141,8 +141,8 @@ namespace DrariRa
             //also triggees when exiting linked forms.
             LoadCounts();
             // Activated fires again when a linked counting form closes, so the list reloads and
-            // the five second refresh resumes.
-            GridUpdateTimer.Enabled = true;
+            // the five second refresh resumes, unless an empty list has closed this form.
+            if (!IsDisposed) GridUpdateTimer.Enabled = true;
         }
 
         private void CountingOverviewForm_Leave(object sender, EventArgs e)

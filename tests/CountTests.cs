@@ -1,9 +1,12 @@
+using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Common;
 using DrariRa;
+using Microsoft.EntityFrameworkCore;
 using Xunit;
 
 namespace Tests
@@ -22,6 +25,18 @@ namespace Tests
             var row = Get<DataGridView>(Open<CountingStationForm>(), "OpenPickupsGrid").Rows.Cast<DataGridViewRow>().Single();
             Assert.Equal("Ann", row.Cells["nameDataGridViewTextBoxColumn"].Value);
             Assert.Equal(2, row.Cells["BagCount"].Value);
+
+            // The last customer is counted elsewhere: the station closes on its next activation and its refresh stays off.
+            var station = Open<CountingStationForm>();
+            var timer = (Timer)typeof(CountingStationForm).GetField("GridUpdateTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(station);
+            using (var db = new DataModel())
+            {
+                db.Workloads.Single().WorkloadStatusId = (int)WorkflowStatusEnum.BaggedWeighted;
+                db.SaveChanges();
+            }
+            Raise(station, "CountingOverviewForm_Activated", EventArgs.Empty);
+            Assert.True(station.IsDisposed);
+            Assert.False(timer.Enabled);
         }
 
         [Fact]
