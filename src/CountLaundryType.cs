@@ -162,9 +162,8 @@ namespace DrariRa
 
                 //dynamically set button size based on how many columns there are.
                 int left = 6;
-                // Worked out but not used for the layout; it throws DivideByZeroException when the
-                // item type has no sizes.
-                int width = 1024 / uniqueSizes.Count;
+                // Worked out but not used for the layout; an item type with no sizes counts as one.
+                int width = 1024 / Math.Max(1, uniqueSizes.Count);
                 int buttonWidth = 330;
                 int buttonHeight = 150;
                 int top = 200;

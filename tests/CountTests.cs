@@ -113,6 +113,24 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void AnItemTypeWhoseSizesAreGoneOpensWithNoButtons()
+        {
+            AddWorkload("Ann", WorkflowStatusEnum.Collected);
+            AddItemType("Shirt", 1);
+            var console = StartConsole();
+            Click(console, "CountButton");
+            Raise(Open<CountingStationForm>(), "OpenPickupsGrid_CellClick", new DataGridViewCellEventArgs(0, 0));
+            var laundry = Open<CountCustomersLaundry>();
+            using (var db = new DataModel())
+            {
+                db.Database.ExecuteSqlRaw("DELETE FROM \"InventoryItemType\"");
+            }
+
+            Click(laundry, "Shirt");
+            Assert.Equal("Shirt", Get<Label>(Open<CountLaundryType>(), "label2").Text);
+        }
+
         /// <summary>Keys a count in for one size of an item type, as an operator taps it; returns the sizes form.</summary>
         private static CountLaundryType Count(CountCustomersLaundry laundry, string itemType, int inventoryItemTypeId, string digits)
         {
