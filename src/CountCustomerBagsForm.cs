@@ -330,14 +330,11 @@ namespace DrariRa
             //check barcode exists
             using (var db = new DataModel())
             {
-                // A well-formed number that matches no bag returns without a message, and the box
-                // is not cleared.
                 var bag = db.CustomerWorkloadBags.Where(
                     c => c.WorkloadBagId == this.bagReferenceId).FirstOrDefault();
                 
-                //doesn't exist
-                if (bag == null) return;
-                if (!AcceptBag(bag.UniqueReference))
+                //doesn't exist, or isn't this customer's
+                if (bag == null || !AcceptBag(bag.UniqueReference))
                 {
                     MessageBox.Show(
                         "This doesn't look like a barcode from our system...");

@@ -135,12 +135,15 @@ namespace DrariRa
             int id;
             // Count buttons are named with their InventoryItemTypeId, so any button whose name
             // parses as an integer is one built by an earlier load and is removed before
-            // rebuilding. The list is copied first because Controls cannot be changed while it is
-            // enumerated.
+            // rebuilding, and disposed. The list is copied first because Controls cannot be changed
+            // while it is enumerated.
             foreach (Control button in this.Controls.Cast<Control>().ToList())
                 if (button is Button && 
                     Int32.TryParse(((Button)button).Name, out id))
+                {
                     Controls.Remove(button);
+                    button.Dispose();
+                }
             
             Font counterFont = new Font("Franklin Gothic Medium", 
                 15.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
@@ -171,12 +174,11 @@ namespace DrariRa
                 foreach (string item in uniqueSizes)
                 {
                     // With 330-wide buttons and a 10 gap, lefts run 6, 346, 686, 1026, so three
-                    // buttons fit on a row before wrapping. Only one wrap is made: every later
-                    // button goes to top 400 as well.
+                    // buttons fit on a row before wrapping to the next row, 200 lower.
                     if (left > 800)
                     {
                         left = 6;
-                        top = 400;
+                        top += 200;
                     }
 
                     Button button = new Button();
