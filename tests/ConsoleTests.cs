@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Common;
 using DrariRa;
@@ -30,7 +29,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("POSPRINTER_OUTPUT", Path.Combine(printerFile, "printer.txt"));
             new ConsoleForm().Show();
             Assert.NotNull(Open<LoginForm>());
-            Assert.Null(typeof(ConsoleForm).GetField("posPrinter", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
+            Assert.Null(consolePrinter.GetValue(null));
         }
 
         [Fact]
@@ -76,17 +75,12 @@ namespace Tests
         public void LogoutStopsTheTimerAndAsksForALoginAgain()
         {
             var console = StartConsole();
-            Assert.True(UpdateTimer(console).Enabled);
+            Assert.True(TimerOf(console, "UpdateTimer").Enabled);
 
             Click(console, "LogoutButton");
-            Assert.False(UpdateTimer(console).Enabled);
+            Assert.False(TimerOf(console, "UpdateTimer").Enabled);
             Assert.Null(console.operatorLogin);
             Assert.NotNull(Open<LoginForm>());
-        }
-
-        private static Timer UpdateTimer(ConsoleForm console)
-        {
-            return (Timer)typeof(ConsoleForm).GetField("UpdateTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(console);
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Common;
 using DrariRa;
@@ -28,7 +27,7 @@ namespace Tests
 
             // The last customer is counted elsewhere: the station closes on its next activation and its refresh stays off.
             var station = Open<CountingStationForm>();
-            var timer = (Timer)typeof(CountingStationForm).GetField("GridUpdateTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(station);
+            var timer = TimerOf(station, "GridUpdateTimer");
             using (var db = new DataModel())
             {
                 db.Workloads.Single().WorkloadStatusId = (int)WorkflowStatusEnum.BaggedWeighted;

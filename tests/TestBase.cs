@@ -19,12 +19,14 @@ namespace Tests
     public abstract class TestBase : IDisposable
     {
         protected readonly string printerFile = Path.GetTempFileName();
+        /// <summary>The console's shared printer, null when it has none.</summary>
+        protected static readonly FieldInfo consolePrinter = typeof(ConsoleForm).GetField("posPrinter", BindingFlags.Static | BindingFlags.NonPublic);
 
         protected TestBase()
         {
             Environment.SetEnvironmentVariable("POSPRINTER_OUTPUT", printerFile);
             // As in a new process, the console has no printer until it starts.
-            typeof(ConsoleForm).GetField("posPrinter", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            consolePrinter.SetValue(null, null);
             using (var db = new DataModel())
             {
                 db.Database.ExecuteSqlRaw("TRUNCATE \"Customer\", \"InventoryItemType\" RESTART IDENTITY CASCADE; DELETE FROM \"OperatorLogin\" WHERE \"OperatorLoginId\" > 2");
@@ -61,6 +63,12 @@ namespace Tests
         {
             return Get<DataGridView>(form, grid).Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
                 .Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToArray();
+        }
+
+        /// <summary>A form's private timer, to see whether it still ticks.</summary>
+        protected static Timer TimerOf(Form form, string name)
+        {
+            return (Timer)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
         /// <summary>Runs an event handler that no control of a test can raise, such as a key or a cell click.</summary>
