@@ -19,12 +19,12 @@ namespace DrariRa
         private PictureBox ConsoleLogo;
         private Button CloseButton;
         private Label LogoText;
-        private Label label1;
+        private Label SubtitleLabel;
         private TextBox BarcodeBox;
         private DataGridView OpenPickupsGrid;
         private BindingSource vwCustomerBagsWaitingCountingBindingSource;
         private Timer GridUpdateTimer;
-        private Label label3;
+        private Label ScanBarcodeLabel;
         private DataGridViewTextBoxColumn customerIdDataGridViewTextBoxColumn;
         private DataGridViewTextBoxColumn nameDataGridViewTextBoxColumn;
         private DataGridViewTextBoxColumn BagCount;
@@ -37,7 +37,7 @@ namespace DrariRa
             InitializeComponent();
         }
 
-        private void CountItemsForm_Load(object sender, EventArgs e)
+        private void CountingStationForm_Load(object sender, EventArgs e)
         {
             if (operatorLogin == null) Close();
             ActiveControl = BarcodeBox;
@@ -75,10 +75,8 @@ namespace DrariRa
             // The text is only read on Enter, so a partly typed or partly scanned code is never
             // parsed.
             if (e.KeyCode != Keys.Return) return;
-            int customerIdFromBarcode;
-            var parseSucceeded = int.TryParse(BarcodeBox.Text, out customerIdFromBarcode);
-
-            if (!parseSucceeded)
+            int barcode;
+            if (!int.TryParse(BarcodeBox.Text, out barcode))
             {
                 MessageBox.Show("This doesn't look like a valid barcode...");
                 BarcodeBox.Text = string.Empty;
@@ -86,10 +84,9 @@ namespace DrariRa
             }
 
             var countCustomerBagsForm = new CountCustomerBagsForm(posPrinter, operatorLogin);
-            // The scanned number is a bag reference id. False means no customer could be resolved
+            // The scanned number is a bag barcode. False means no customer could be resolved
             // from it.
-            var customerFound = countCustomerBagsForm.GetCustomerIdFromBagReferenceId(customerIdFromBarcode);
-            if (customerFound == false)
+            if (!countCustomerBagsForm.GetCustomerIdFromBagReferenceId(barcode))
             {
                 MessageBox.Show("This doesn't look like a barcode from our system...");
                 BarcodeBox.Text = string.Empty;
@@ -121,11 +118,11 @@ namespace DrariRa
             {
                 // If no workload bags exist for this customer under operator login 1, the customer
                 // opens in CountCustomersLaundry; otherwise it opens in bag counting.
-                var probe = (from c
-                             in context.CustomerWorkloadBags
-                             where c.CustomerLogin.CustomerId == customerId && c.OperatorLoginId == 1
-                             select c).ToList();
-                if (probe.Count == 0)
+                var waitingBags = (from c
+                                   in context.CustomerWorkloadBags
+                                   where c.CustomerLogin.CustomerId == customerId && c.OperatorLoginId == 1
+                                   select c).ToList();
+                if (waitingBags.Count == 0)
                 {
                     var countCustomersLaundry = new CountCustomersLaundry(posPrinter, operatorLogin, customerId);
                     countCustomersLaundry.Show();
@@ -136,7 +133,7 @@ namespace DrariRa
             countCustomerBagsForm.Show();
         }
 
-        private void CountingOverviewForm_Activated(object sender, EventArgs e)
+        private void CountingStationForm_Activated(object sender, EventArgs e)
         {
             //also triggees when exiting linked forms.
             LoadCounts();
@@ -145,7 +142,7 @@ namespace DrariRa
             if (!IsDisposed) GridUpdateTimer.Enabled = true;
         }
 
-        private void CountingOverviewForm_Leave(object sender, EventArgs e)
+        private void CountingStationForm_Leave(object sender, EventArgs e)
         {
             GridUpdateTimer.Enabled = false;
         }
@@ -167,12 +164,12 @@ namespace DrariRa
             ConsoleLogo = new PictureBox();
             CloseButton = new Button();
             LogoText = new Label();
-            label1 = new Label();
+            SubtitleLabel = new Label();
             BarcodeBox = new TextBox();
             OpenPickupsGrid = new DataGridView();
             vwCustomerBagsWaitingCountingBindingSource = new BindingSource(components);
             GridUpdateTimer = new Timer(components);
-            label3 = new Label();
+            ScanBarcodeLabel = new Label();
             customerIdDataGridViewTextBoxColumn = new DataGridViewTextBoxColumn();
             nameDataGridViewTextBoxColumn = new DataGridViewTextBoxColumn();
             BagCount = new DataGridViewTextBoxColumn();
@@ -206,13 +203,13 @@ namespace DrariRa
             LogoText.TabIndex = 14;
             LogoText.Text = "Counting Station";
 
-            label1.AutoSize = true;
-            label1.Font = new Font("Franklin Gothic Medium", 20.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
-            label1.Location = new Point(154, 103);
-            label1.Name = "label1";
-            label1.Size = new Size(388, 34);
-            label1.TabIndex = 15;
-            label1.Text = "Customers with waiting pickups";
+            SubtitleLabel.AutoSize = true;
+            SubtitleLabel.Font = new Font("Franklin Gothic Medium", 20.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
+            SubtitleLabel.Location = new Point(154, 103);
+            SubtitleLabel.Name = "SubtitleLabel";
+            SubtitleLabel.Size = new Size(388, 34);
+            SubtitleLabel.TabIndex = 15;
+            SubtitleLabel.Text = "Customers with waiting pickups";
 
             BarcodeBox.Font = new Font("Franklin Gothic Medium", 20.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
             BarcodeBox.Location = new Point(862, 100);
@@ -261,13 +258,13 @@ namespace DrariRa
             GridUpdateTimer.Interval = 5000;
             GridUpdateTimer.Tick += GridUpdateTimer_Tick;
 
-            label3.AutoSize = true;
-            label3.Font = new Font("Franklin Gothic Medium", 9.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
-            label3.Location = new Point(929, 80);
-            label3.Name = "label3";
-            label3.Size = new Size(83, 17);
-            label3.TabIndex = 39;
-            label3.Text = "Scan barcode";
+            ScanBarcodeLabel.AutoSize = true;
+            ScanBarcodeLabel.Font = new Font("Franklin Gothic Medium", 9.75F, FontStyle.Regular, GraphicsUnit.Point, 0);
+            ScanBarcodeLabel.Location = new Point(929, 80);
+            ScanBarcodeLabel.Name = "ScanBarcodeLabel";
+            ScanBarcodeLabel.Size = new Size(83, 17);
+            ScanBarcodeLabel.TabIndex = 39;
+            ScanBarcodeLabel.Text = "Scan barcode";
 
             customerIdDataGridViewTextBoxColumn.DataPropertyName = "CustomerId";
             customerIdDataGridViewTextBoxColumn.HeaderText = "CustomerId";
@@ -288,10 +285,10 @@ namespace DrariRa
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
             ClientSize = new Size(1024, 768);
-            Controls.Add(label3);
+            Controls.Add(ScanBarcodeLabel);
             Controls.Add(OpenPickupsGrid);
             Controls.Add(BarcodeBox);
-            Controls.Add(label1);
+            Controls.Add(SubtitleLabel);
             Controls.Add(LogoText);
             Controls.Add(CloseButton);
             Controls.Add(ConsoleLogo);
@@ -299,9 +296,9 @@ namespace DrariRa
             Name = "CountingStationForm";
             StartPosition = FormStartPosition.CenterScreen;
             Text = "CountItemsForm";
-            Activated += CountingOverviewForm_Activated;
-            Load += CountItemsForm_Load;
-            Leave += CountingOverviewForm_Leave;
+            Activated += CountingStationForm_Activated;
+            Load += CountingStationForm_Load;
+            Leave += CountingStationForm_Leave;
             ((ISupportInitialize)ConsoleLogo).EndInit();
             ((ISupportInitialize)OpenPickupsGrid).EndInit();
             ((ISupportInitialize)vwCustomerBagsWaitingCountingBindingSource).EndInit();

@@ -33,7 +33,7 @@ namespace Tests
                 db.Workloads.Single().WorkloadStatusId = (int)WorkflowStatusEnum.BaggedWeighted;
                 db.SaveChanges();
             }
-            Raise(station, "CountingOverviewForm_Activated", EventArgs.Empty);
+            Raise(station, "CountingStationForm_Activated", EventArgs.Empty);
             Assert.True(station.IsDisposed);
             Assert.False(timer.Enabled);
         }
