@@ -20,11 +20,11 @@ namespace DrariRa
         private PictureBox ConsoleLogo;
         private Button CloseButton;
         private Label LogoText;
-        private Label label1;
+        private Label SubtitleLabel;
         private TextBox BarcodeBox;
         private Button ContinueButton;
-        private Timer timer1;
-        private Label label3;
+        private Timer FocusTimer;
+        private Label ScanBarcodeLabel;
         private IContainer components = null;
 
         public int customerId { get; set; }
@@ -52,11 +52,11 @@ namespace DrariRa
             this.ConsoleLogo = new PictureBox();
             this.CloseButton = new Button();
             this.LogoText = new Label();
-            this.label1 = new Label();
+            this.SubtitleLabel = new Label();
             this.BarcodeBox = new TextBox();
             this.ContinueButton = new Button();
-            this.timer1 = new Timer(this.components);
-            this.label3 = new Label();
+            this.FocusTimer = new Timer(this.components);
+            this.ScanBarcodeLabel = new Label();
             ((ISupportInitialize)(this.ConsoleLogo)).BeginInit();
             this.SuspendLayout();
             // 
@@ -91,15 +91,15 @@ namespace DrariRa
             this.LogoText.TabIndex = 14;
             this.LogoText.Text = "Customer Name";
             // 
-            // label1
+            // SubtitleLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Font = new Font("Franklin Gothic Medium", 20.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.label1.Location = new Point(154, 103);
-            this.label1.Name = "label1";
-            this.label1.Size = new Size(159, 34);
-            this.label1.TabIndex = 16;
-            this.label1.Text = "Bag Counter";
+            this.SubtitleLabel.AutoSize = true;
+            this.SubtitleLabel.Font = new Font("Franklin Gothic Medium", 20.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.SubtitleLabel.Location = new Point(154, 103);
+            this.SubtitleLabel.Name = "SubtitleLabel";
+            this.SubtitleLabel.Size = new Size(159, 34);
+            this.SubtitleLabel.TabIndex = 16;
+            this.SubtitleLabel.Text = "Bag Counter";
             // 
             // BarcodeBox
             // 
@@ -122,31 +122,31 @@ namespace DrariRa
             this.ContinueButton.UseVisualStyleBackColor = false;
             this.ContinueButton.Click += new EventHandler(this.ContinueButton_Click);
             // 
-            // timer1
+            // FocusTimer
             // 
-            this.timer1.Enabled = true;
-            this.timer1.Interval = 2500;
-            this.timer1.Tick += new EventHandler(this.timer1_Tick);
+            this.FocusTimer.Enabled = true;
+            this.FocusTimer.Interval = 2500;
+            this.FocusTimer.Tick += new EventHandler(this.FocusTimer_Tick);
             // 
-            // label3
+            // ScanBarcodeLabel
             // 
-            this.label3.AutoSize = true;
-            this.label3.Font = new Font("Franklin Gothic Medium", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.label3.Location = new Point(929, 80);
-            this.label3.Name = "label3";
-            this.label3.Size = new Size(83, 17);
-            this.label3.TabIndex = 39;
-            this.label3.Text = "Scan barcode";
+            this.ScanBarcodeLabel.AutoSize = true;
+            this.ScanBarcodeLabel.Font = new Font("Franklin Gothic Medium", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.ScanBarcodeLabel.Location = new Point(929, 80);
+            this.ScanBarcodeLabel.Name = "ScanBarcodeLabel";
+            this.ScanBarcodeLabel.Size = new Size(83, 17);
+            this.ScanBarcodeLabel.TabIndex = 39;
+            this.ScanBarcodeLabel.Text = "Scan barcode";
             // 
             // CountCustomerBagsForm
             // 
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(1024, 768);
-            this.Controls.Add(this.label3);
+            this.Controls.Add(this.ScanBarcodeLabel);
             this.Controls.Add(this.ContinueButton);
             this.Controls.Add(this.BarcodeBox);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.SubtitleLabel);
             this.Controls.Add(this.LogoText);
             this.Controls.Add(this.CloseButton);
             this.Controls.Add(this.ConsoleLogo);
@@ -154,7 +154,7 @@ namespace DrariRa
             this.Name = "CountCustomerBagsForm";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "CountCustomerForm";
-            this.Load += new EventHandler(this.CountCustomerForm_Load);
+            this.Load += new EventHandler(this.CountCustomerBagsForm_Load);
             ((ISupportInitialize)(this.ConsoleLogo)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -202,7 +202,7 @@ namespace DrariRa
             Close();
         }
 
-        private void CountCustomerForm_Load(object sender, EventArgs e)
+        private void CountCustomerBagsForm_Load(object sender, EventArgs e)
         {
             if (operatorLogin == null)
                 Close();
@@ -358,7 +358,7 @@ namespace DrariRa
 
         }
 
-        private void timer1_Tick(object sender, EventArgs e)
+        private void FocusTimer_Tick(object sender, EventArgs e)
         {
             BarcodeBox.Focus();
         }
@@ -370,7 +370,7 @@ namespace DrariRa
 
             // The focus timer is stopped before the next screen opens, so it stops pulling focus
             // back to this form's barcode box.
-            timer1.Enabled = false;
+            FocusTimer.Enabled = false;
 
             countCustomersLaundry.Show();
         }

@@ -18,7 +18,7 @@ namespace DrariRa
         private int customerId;
         private Workload workload;
 
-        private Label label1;
+        private Label SubtitleLabel;
         private FlowLayoutPanel ItemTypePanel;
         private Button DoneButton;
 
@@ -32,16 +32,16 @@ namespace DrariRa
 
         private void InitializeComponent()
         {
-            label1 = new Label();
+            SubtitleLabel = new Label();
             ItemTypePanel = new FlowLayoutPanel();
             DoneButton = new Button();
             SuspendLayout();
 
-            label1.AutoSize = true;
-            label1.Font = new Font("Franklin Gothic Medium", 20.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
-            label1.Location = new Point(154, 103);
-            label1.Name = "label1";
-            label1.Text = "Laundry Count";
+            SubtitleLabel.AutoSize = true;
+            SubtitleLabel.Font = new Font("Franklin Gothic Medium", 20.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
+            SubtitleLabel.Location = new Point(154, 103);
+            SubtitleLabel.Name = "SubtitleLabel";
+            SubtitleLabel.Text = "Laundry Count";
 
             ItemTypePanel.Font = new Font("Franklin Gothic Medium", 15.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
             ItemTypePanel.Location = new Point(6, 200);
@@ -59,7 +59,7 @@ namespace DrariRa
 
             Controls.Add(DoneButton);
             Controls.Add(ItemTypePanel);
-            Controls.Add(label1);
+            Controls.Add(SubtitleLabel);
             InitializePage("Customer Name");
             Name = "CountCustomersLaundry";
             Text = "CountCustomersLaundry";
