@@ -15,8 +15,8 @@ namespace DrariRa
 {
     public class CountLaundryType : Form
     {
-        private Label label2;
-        private Label label1;
+        private Label ItemTypeLabel;
+        private Label CustomerNameLabel;
         private Button CloseButton;
         private PictureBox ConsoleLogo;
         private IContainer components = null;
@@ -45,32 +45,32 @@ namespace DrariRa
 
         private void InitializeComponent()
         {
-            this.label2 = new Label();
-            this.label1 = new Label();
+            this.ItemTypeLabel = new Label();
+            this.CustomerNameLabel = new Label();
             this.CloseButton = new Button();
             this.ConsoleLogo = new PictureBox();
             ((ISupportInitialize)(this.ConsoleLogo)).BeginInit();
             this.SuspendLayout();
             // 
-            // label2
+            // ItemTypeLabel
             // 
-            this.label2.AutoSize = true;
-            this.label2.Font = new Font("Franklin Gothic Medium", 30F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.label2.Location = new Point(146, 90);
-            this.label2.Name = "label2";
-            this.label2.Size = new Size(128, 47);
-            this.label2.TabIndex = 25;
-            this.label2.Text = "label2";
+            this.ItemTypeLabel.AutoSize = true;
+            this.ItemTypeLabel.Font = new Font("Franklin Gothic Medium", 30F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.ItemTypeLabel.Location = new Point(146, 90);
+            this.ItemTypeLabel.Name = "ItemTypeLabel";
+            this.ItemTypeLabel.Size = new Size(128, 47);
+            this.ItemTypeLabel.TabIndex = 25;
+            this.ItemTypeLabel.Text = "label2";
             // 
-            // label1
+            // CustomerNameLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Font = new Font("Franklin Gothic Medium", 39.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            this.label1.Location = new Point(143, 12);
-            this.label1.Name = "label1";
-            this.label1.Size = new Size(171, 66);
-            this.label1.TabIndex = 24;
-            this.label1.Text = "label1";
+            this.CustomerNameLabel.AutoSize = true;
+            this.CustomerNameLabel.Font = new Font("Franklin Gothic Medium", 39.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.CustomerNameLabel.Location = new Point(143, 12);
+            this.CustomerNameLabel.Name = "CustomerNameLabel";
+            this.CustomerNameLabel.Size = new Size(171, 66);
+            this.CustomerNameLabel.TabIndex = 24;
+            this.CustomerNameLabel.Text = "label1";
             // 
             // CloseButton
             // 
@@ -98,8 +98,8 @@ namespace DrariRa
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(1024, 768);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.ItemTypeLabel);
+            this.Controls.Add(this.CustomerNameLabel);
             this.Controls.Add(this.CloseButton);
             this.Controls.Add(this.ConsoleLogo);
             this.FormBorderStyle = FormBorderStyle.None;
@@ -139,7 +139,7 @@ namespace DrariRa
             // while it is enumerated.
             foreach (Control button in this.Controls.Cast<Control>().ToList())
                 if (button is Button && 
-                    Int32.TryParse(((Button)button).Name, out id))
+                    Int32.TryParse(button.Name, out id))
                 {
                     Controls.Remove(button);
                     button.Dispose();
@@ -152,8 +152,8 @@ namespace DrariRa
             {
                 var customer = db.Customers.Where(
                     c => c.CustomerId == workload.CustomerId).FirstOrDefault();
-                label1.Text = customer.Name;
-                label2.Text = itemType;
+                CustomerNameLabel.Text = customer.Name;
+                ItemTypeLabel.Text = itemType;
 
                 var invoice = db.Invoices.Where(
                     i => i.WorkloadId == workload.WorkloadId).FirstOrDefault();
@@ -163,10 +163,7 @@ namespace DrariRa
                     i => i.ItemType == itemType).Select(
                     i => i.InventoryItemTypeSize.Size).Distinct().ToList();
 
-                //dynamically set button size based on how many columns there are.
                 int left = 6;
-                // Worked out but not used for the layout; an item type with no sizes counts as one.
-                int width = 1024 / Math.Max(1, uniqueSizes.Count);
                 int buttonWidth = 330;
                 int buttonHeight = 150;
                 int top = 200;

@@ -127,7 +127,7 @@ namespace Tests
             }
 
             Click(laundry, "Shirt");
-            Assert.Equal("Shirt", Get<Label>(Open<CountLaundryType>(), "label2").Text);
+            Assert.Equal("Shirt", Get<Label>(Open<CountLaundryType>(), "ItemTypeLabel").Text);
         }
 
         /// <summary>Keys a count in for one size of an item type, as an operator taps it; returns the sizes form.</summary>
