@@ -41,7 +41,7 @@ namespace DrariRa
         private DataGridViewTextBoxColumn WorkloadStatusIdColumn;
         private DataGridViewTextBoxColumn StatusColumn;
         private DataGridViewTextBoxColumn TotalCustomersColumn;
-        private DataGridViewTextBoxColumn Bags;
+        private DataGridViewTextBoxColumn BagsColumn;
         private DataGridViewTextBoxColumn TotalItemsColumn;
         private Button LogoutButton;
 
@@ -341,16 +341,16 @@ namespace DrariRa
                 LoadWorkflowStatusGrid();
         }
 
-        private void CountItemsButton_Click(object sender, EventArgs e)
+        private void CountButton_Click(object sender, EventArgs e)
         {
-            CountingStationForm countItems = new CountingStationForm(posPrinter, operatorLogin);
-            countItems.Show();
+            CountingStationForm countingStation = new CountingStationForm(posPrinter, operatorLogin);
+            countingStation.Show();
         }
 
-        private void DispatchItemsButton_Click(object sender, EventArgs e)
+        private void BagButton_Click(object sender, EventArgs e)
         {
-            BagForm dispatchItems = new BagForm(posPrinter, this, operatorLogin);
-            dispatchItems.Show();
+            BagForm bag = new BagForm(posPrinter, this, operatorLogin);
+            bag.Show();
         }
 
         private void ConsoleForm_Leave(object sender, EventArgs e)
@@ -434,7 +434,7 @@ namespace DrariRa
             WorkloadStatusIdColumn = new DataGridViewTextBoxColumn();
             StatusColumn = new DataGridViewTextBoxColumn();
             TotalCustomersColumn = new DataGridViewTextBoxColumn();
-            Bags = new DataGridViewTextBoxColumn();
+            BagsColumn = new DataGridViewTextBoxColumn();
             TotalItemsColumn = new DataGridViewTextBoxColumn();
             vwWorkloadStatusReportWithCountBindingSource = new BindingSource(components);
             DateTimeLabel = new Label();
@@ -520,7 +520,7 @@ namespace DrariRa
             columnHeadersStyle.WrapMode = DataGridViewTriState.True;
             WorkloadStatusGrid.ColumnHeadersDefaultCellStyle = columnHeadersStyle;
             WorkloadStatusGrid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            WorkloadStatusGrid.Columns.AddRange(new DataGridViewColumn[] { WorkloadStatusIdColumn, StatusColumn, TotalCustomersColumn, Bags, TotalItemsColumn });
+            WorkloadStatusGrid.Columns.AddRange(new DataGridViewColumn[] { WorkloadStatusIdColumn, StatusColumn, TotalCustomersColumn, BagsColumn, TotalItemsColumn });
             WorkloadStatusGrid.DataSource = vwWorkloadStatusReportWithCountBindingSource;
             WorkloadStatusGrid.Location = new Point(12, 444);
             WorkloadStatusGrid.Name = "WorkloadStatusGrid";
@@ -566,14 +566,14 @@ namespace DrariRa
             TotalCustomersColumn.Name = "TotalCustomersColumn";
             TotalCustomersColumn.ReadOnly = true;
 
-            // Bags
-            Bags.DataPropertyName = "Bags";
+            // BagsColumn
+            BagsColumn.DataPropertyName = "Bags";
             bagsCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
             bagsCellStyle.Format = "N0";
-            Bags.DefaultCellStyle = bagsCellStyle;
-            Bags.HeaderText = "Bags";
-            Bags.Name = "Bags";
-            Bags.ReadOnly = true;
+            BagsColumn.DefaultCellStyle = bagsCellStyle;
+            BagsColumn.HeaderText = "Bags";
+            BagsColumn.Name = "BagsColumn";
+            BagsColumn.ReadOnly = true;
 
             // TotalItemsColumn
             TotalItemsColumn.DataPropertyName = "Items";
@@ -622,7 +622,7 @@ namespace DrariRa
             BagButton.TabIndex = 11;
             BagButton.Text = "Bag";
             BagButton.UseVisualStyleBackColor = false;
-            BagButton.Click += new EventHandler(DispatchItemsButton_Click);
+            BagButton.Click += new EventHandler(BagButton_Click);
 
             // CountButton
             CountButton.BackColor = Color.FromArgb(78, 77, 74);
@@ -634,7 +634,7 @@ namespace DrariRa
             CountButton.TabIndex = 12;
             CountButton.Text = "Count";
             CountButton.UseVisualStyleBackColor = false;
-            CountButton.Click += new EventHandler(CountItemsButton_Click);
+            CountButton.Click += new EventHandler(CountButton_Click);
 
             // SettingsButton
             SettingsButton.BackColor = Color.FromArgb(242, 108, 79);
